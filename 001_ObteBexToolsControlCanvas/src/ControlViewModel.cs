@@ -142,8 +142,10 @@ namespace ObteBex.Tools.ControlCanvas
         {
             get
             {
-                // The getter calls GetType on ParameterValue, so it throws when there is no first
-                // default value.
+                // No first default value gives an empty string; any other value gives its
+                // ToString().
+                if (ParameterValue == null)
+                    return string.Empty;
                 Type t = ParameterValue.GetType();
                 if (ParameterValue.GetType() == typeof(string))
                 {
@@ -166,7 +168,7 @@ namespace ObteBex.Tools.ControlCanvas
                     return ParameterValue.ToString();
                 }
                 else
-                    return "todo";
+                    return ParameterValue.ToString();
             }
         }
 
@@ -574,13 +576,14 @@ namespace ObteBex.Tools.ControlCanvas
             // with an empty collection, so ParameterValue becomes null.
             if (defaultValuesList == null)
                 return;
-            // The new list is assigned before it is filled, so its change notifications fire while
-            // it is still empty and the adds themselves raise only collection events.
-            DefaultValues = new ObservableCollection<object>();
+            // The new list is filled before it is assigned, so its change notifications fire with
+            // the new first value in place.
+            var newDefaultValues = new ObservableCollection<object>();
             foreach (string defaultValue in defaultValuesList)
             {
-                DefaultValues.Add(defaultValue);
+                newDefaultValues.Add(defaultValue);
             }
+            DefaultValues = newDefaultValues;
         }
         /// <summary>
         /// Sets the default parameters.

@@ -60,16 +60,25 @@ namespace ObteBex.Tools.ControlCanvas
             // DrawGridLines removes old lines first, so a repeated Loaded event does not stack
             // duplicate grids.
             Loaded += DesignerCanvasLoaded;
+            // Without a background the bare canvas is not hit, so OnMouseDown never sees a press
+            // there.
+            Background = Brushes.Transparent;
             Controls = new ControlCollection();
-            Controls.CollectionChanged += ItemsSourceCollectionChanged;
         }
 
         /// <summary>
-        /// Mirrors only the items listed in the event. A Reset carries neither NewItems nor
-        /// OldItems, so it changes nothing here.
+        /// Mirrors the items listed in the event. A Reset carries neither NewItems nor OldItems, so
+        /// it takes every DesignerItem out of Children; the grid lines stay.
         /// </summary>
         private void ItemsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                foreach (DesignerItem designerItem in Children.OfType<DesignerItem>().ToList())
+                {
+                    Children.Remove(designerItem);
+                }
+            }
             if (e.NewItems != null)
             {
                 foreach (var item in e.NewItems)
@@ -128,6 +137,10 @@ namespace ObteBex.Tools.ControlCanvas
 
         public void DumpDebug()
         {
+            foreach (DesignerItem item in Children.OfType<DesignerItem>())
+            {
+                item.DumpDebug();
+            }
         }
 
         #endregion
@@ -147,14 +160,18 @@ namespace ObteBex.Tools.ControlCanvas
         }
 
         /// <summary>
-        /// Rebuilds every node from the new collection. A null collection returns before clearing,
-        /// so the existing children stay.
+        /// Rebuilds every node from the new collection and follows its changes instead of the old
+        /// one's. A null collection returns before clearing, so the existing children stay.
         /// </summary>
         private static void OnControlsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var canvas = d as DesignerCanvas;
             if (canvas == null) return;
+            var oldControls = e.OldValue as ControlCollection;
+            if (oldControls != null)
+                oldControls.CollectionChanged -= canvas.ItemsSourceCollectionChanged;
             if (canvas.Controls == null) return;
+            canvas.Controls.CollectionChanged += canvas.ItemsSourceCollectionChanged;
             canvas.Children.Clear();
 
             foreach (ControlViewModel control in canvas.Controls)

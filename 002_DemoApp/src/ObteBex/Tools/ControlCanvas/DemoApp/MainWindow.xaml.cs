@@ -80,7 +80,7 @@ namespace ObteBex.Tools.ControlCanvas.DemoApp
             control.Name = "TextBox";
             control.Prompt = "John Doe";
             control.ParameterValue = "1234";
-            control.ControlType = ControlTypeEnum.NumricTextBox;
+            control.ControlType = ControlTypeEnum.NumericTextBox;
             control.Width = 50;
             control.Height = 25;
             control.LeftPosition = 50;
@@ -95,7 +95,7 @@ namespace ObteBex.Tools.ControlCanvas.DemoApp
             control.Name = "TextBox";
             control.Prompt = "John Doe";
             control.ParameterValue = "John Doe";
-            control.ControlType = ControlTypeEnum.DropDownMenu;
+            control.ControlType = ControlTypeEnum.DropDown;
             control.Width = 50;
             control.Height = 25;
             control.LeftPosition = 50;
@@ -134,7 +134,7 @@ namespace ObteBex.Tools.ControlCanvas.DemoApp
             control.Name = "TextBox";
             control.Prompt = "John Doe";
             control.ParameterValue = System.DateTime.Now;
-            control.ControlType = ControlTypeEnum.DateTime;
+            control.ControlType = ControlTypeEnum.DateTimePicker;
             control.Width = 150;
             control.Height = 25;
             control.LeftPosition = 50;
