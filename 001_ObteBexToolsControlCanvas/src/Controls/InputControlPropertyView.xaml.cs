@@ -9,11 +9,13 @@ namespace ObteBex.Tools.ControlCanvas.Controls
     public partial class InputControlPropertyView : UserControl
     {
         /// <summary>
-        /// All elements come from the XAML; there is no other setup.
+        /// The elements come from the XAML; the type list is filled with every ControlTypeEnum
+        /// value.
         /// </summary>
         public InputControlPropertyView()
         {
             this.InitializeComponent();
+            myControlType.ItemsSource = System.Enum.GetValues(typeof(ObteBex.Tools.ControlCanvas.Infrastructure.ControlTypeEnum));
         }
     }
 }
