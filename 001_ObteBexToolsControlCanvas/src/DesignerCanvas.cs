@@ -44,11 +44,11 @@ namespace ObteBex.Tools.ControlCanvas
 
         public static readonly DependencyProperty SnapOffsetXProperty =
             DependencyProperty.Register("SnapOffsetX", typeof(int), typeof(DesignerCanvas),
-                                        new FrameworkPropertyMetadata(10, OnSnapOffsetXChanged));
+                                        new FrameworkPropertyMetadata(10, OnSnapOffsetXChanged), IsValidSnapOffset);
 
         public static readonly DependencyProperty SnapOffsetYProperty =
             DependencyProperty.Register("SnapOffsetY", typeof(int), typeof(DesignerCanvas),
-                                        new FrameworkPropertyMetadata(10, OnSnapOffsetYChanged));
+                                        new FrameworkPropertyMetadata(10, OnSnapOffsetYChanged), IsValidSnapOffset);
 
         private Point? dragStartPoint;
 
@@ -303,8 +303,8 @@ namespace ObteBex.Tools.ControlCanvas
         #region SnapOffsetX
         
         /// <summary>
-        /// Pixel spacing between vertical grid lines. It must be positive, because DrawGridLines
-        /// steps its loop by this value. Changing it redraws the grid.
+        /// Pixel spacing between vertical grid lines. A value below 1 is refused, because
+        /// DrawGridLines steps its loop by this value. Changing it redraws the grid.
         /// </summary>
         public int SnapOffsetX
         {
@@ -316,6 +316,14 @@ namespace ObteBex.Tools.ControlCanvas
             {
                 SetValue(SnapOffsetXProperty, value);
             }
+        }
+
+        /// <summary>
+        /// Refuses a spacing below 1, which would never end the loops of DrawGridLines.
+        /// </summary>
+        private static bool IsValidSnapOffset(object value)
+        {
+            return (int)value >= 1;
         }
 
         private static void OnSnapOffsetXChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

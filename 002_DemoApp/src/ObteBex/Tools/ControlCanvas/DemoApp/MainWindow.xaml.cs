@@ -1,5 +1,6 @@
 namespace ObteBex.Tools.ControlCanvas.DemoApp
 {
+    using System.Linq;
     using System.Windows;
     using ObteBex.Tools.ControlCanvas.Infrastructure;
 
@@ -32,7 +33,9 @@ namespace ObteBex.Tools.ControlCanvas.DemoApp
         /// </summary>
         private void RemoveSelectedClick(object sender, RoutedEventArgs e)
         {
-            foreach (ControlViewModel control in this.MainCanvas.SelectedControls)
+            // Taken into a list first: each removal takes a node out of the Children that the
+            // lazy SelectedControls query walks.
+            foreach (ControlViewModel control in this.MainCanvas.SelectedControls.ToList())
             {
                 this.MainCanvas.Controls.Remove(control);
             }
@@ -106,8 +109,7 @@ namespace ObteBex.Tools.ControlCanvas.DemoApp
             control.ValidValues = new System.Collections.ObjectModel.ObservableCollection<ValueViewModel>();
             control.ValidValues.Add(new ValueViewModel("Orange", 1));
             control.ValidValues.Add(new ValueViewModel("Apple", 2));
-            // Grape reuses the value 1 already given to Orange, so two entries share one value.
-            control.ValidValues.Add(new ValueViewModel("Grape", 1));
+            control.ValidValues.Add(new ValueViewModel("Grape", 3));
             this.MainCanvas.Controls.Add(control);
         }
 
@@ -124,7 +126,7 @@ namespace ObteBex.Tools.ControlCanvas.DemoApp
             control.Height = 25;
             control.LeftPosition = 50;
             control.TopPosition = 100;
-            control.IsInDesign = true;
+            control.IsInDesign = this.MainCanvas.IsInDesignMode;
             this.MainCanvas.Controls.Add(control);
         }
 
@@ -139,7 +141,7 @@ namespace ObteBex.Tools.ControlCanvas.DemoApp
             control.Height = 25;
             control.LeftPosition = 50;
             control.TopPosition = 100;
-            control.IsInDesign = true;
+            control.IsInDesign = this.MainCanvas.IsInDesignMode;
             this.MainCanvas.Controls.Add(control);
         }
 
