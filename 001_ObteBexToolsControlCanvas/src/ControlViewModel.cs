@@ -146,29 +146,7 @@ namespace ObteBex.Tools.ControlCanvas
                 // ToString().
                 if (ParameterValue == null)
                     return string.Empty;
-                Type t = ParameterValue.GetType();
-                if (ParameterValue.GetType() == typeof(string))
-                {
-                    return ParameterValue.ToString();
-                }
-                else if (ParameterValue.GetType() == typeof(DateTime))
-                {
-                    return ParameterValue.ToString();
-                }
-                else if (ParameterValue.GetType() == typeof(Int32))
-                {
-                    return ParameterValue.ToString();
-                }
-                else if (ParameterValue.GetType() == typeof(Double))
-                {
-                    return ParameterValue.ToString();
-                }
-                else if (ParameterValue.GetType() == typeof(Single))
-                {
-                    return ParameterValue.ToString();
-                }
-                else
-                    return ParameterValue.ToString();
+                return ParameterValue.ToString();
             }
         }
 
