@@ -190,10 +190,11 @@ namespace ObteBex.Tools.ControlCanvas
                     return;
                 defaultValues = value;
                 RaisePropertyChanged("DefaultValues");
-                // Replacing the list changes its first entry, so ParameterValue and SelectedValue
-                // are announced as well.
+                // Replacing the list changes its first entry, so ParameterValue, SelectedValue and
+                // IsRequired, which reads it, are announced as well.
                 RaisePropertyChanged("ParameterValue");
                 RaisePropertyChanged("SelectedValue");
+                RaisePropertyChanged("IsRequired");
             }
         }
 

@@ -161,7 +161,8 @@ namespace ObteBex.Tools.ControlCanvas
 
         /// <summary>
         /// Rebuilds every node from the new collection and follows its changes instead of the old
-        /// one's. A null collection returns before clearing, so the existing children stay.
+        /// one's; once loaded, the grid cleared with the old nodes is drawn again. A null
+        /// collection returns before clearing, so the existing children stay.
         /// </summary>
         private static void OnControlsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -179,6 +180,8 @@ namespace ObteBex.Tools.ControlCanvas
                 DesignerItem designerItem = control.BuildNode();
                 canvas.Children.Add(designerItem);
             }
+            if (canvas.IsLoaded)
+                canvas.DrawGridLines(false);
         }
         #endregion
         #region IsInDesignMode

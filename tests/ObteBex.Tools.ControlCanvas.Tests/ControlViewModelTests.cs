@@ -59,7 +59,7 @@ namespace ObteBex.Tools.ControlCanvas.Tests
         }
 
         [Fact]
-        public void SetDefaultParametersAnnouncesParameterValueWithNewFirstValue()
+        public void SetDefaultParametersAnnouncesParameterValueAndIsRequiredWithNewFirstValue()
         {
             var control = new ControlViewModel();
             var seen = new List<object>();
@@ -67,11 +67,13 @@ namespace ObteBex.Tools.ControlCanvas.Tests
             {
                 if (e.PropertyName == "ParameterValue")
                     seen.Add(control.ParameterValue);
+                if (e.PropertyName == "IsRequired")
+                    seen.Add(control.IsRequired);
             };
 
             control.SetDefaultParameters(new List<string> { "new" });
 
-            Assert.Equal(new object[] { "new" }, seen);
+            Assert.Equal(new object[] { "new", false }, seen);
         }
 
         [Fact]
