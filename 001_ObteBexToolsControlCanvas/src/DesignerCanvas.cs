@@ -114,8 +114,7 @@ namespace ObteBex.Tools.ControlCanvas
             {
                 // Lazy query: each enumeration re-reads Children and the current IsSelected flags.
                 // OfType drops the grid lines.
-                IEnumerable<ControlViewModel> selectedControls = Children.OfType<DesignerItem>().Where(item => item.IsSelected).Select(item => item.Control);
-                return selectedControls;
+                return Children.OfType<DesignerItem>().Where(item => item.IsSelected).Select(item => item.Control);
             }
         }
 
@@ -126,8 +125,7 @@ namespace ObteBex.Tools.ControlCanvas
         {
             get
             {
-                IEnumerable<DesignerItem> selectedControls = Children.OfType<DesignerItem>().Where(item => item.IsSelected);
-                return selectedControls;
+                return Children.OfType<DesignerItem>().Where(item => item.IsSelected);
             }
         }
 
@@ -382,7 +380,6 @@ namespace ObteBex.Tools.ControlCanvas
                 }
             }
 
-            Border border = Parent as Border;
             // A single brush is shared by every grid line.
             var gridColour = new SolidColorBrush();
             gridColour.Color = Colors.Black;

@@ -46,9 +46,8 @@ namespace ObteBex.Tools.ControlCanvas.Adorners
                 double snapOffY = designerCanvas.SnapOffsetY;			
 
                 // we only move DesignerItems
-                foreach (DesignerItem item in designerCanvas.SelectedItems)
+                foreach (DesignerItem designerItem in designerCanvas.SelectedItems)
                 {
-                    DesignerItem designerItem = item;
 
                     minLeft = Math.Min(Canvas.GetLeft(designerItem), minLeft);
                     minTop = Math.Min(Canvas.GetTop(designerItem), minTop);
@@ -78,9 +77,8 @@ namespace ObteBex.Tools.ControlCanvas.Adorners
                 if (maxBottom + deltaVertical > designerCanvas.Height)
                     deltaVertical = 0;
 
-                foreach (DesignerItem item in designerCanvas.SelectedItems)
+                foreach (DesignerItem designerItem in designerCanvas.SelectedItems)
                 {
-                    DesignerItem designerItem = item;
                     double left = Canvas.GetLeft(designerItem) + deltaHorizontal;
                     double top = Canvas.GetTop(designerItem) + deltaVertical;
 

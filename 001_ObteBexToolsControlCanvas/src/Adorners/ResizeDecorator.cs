@@ -51,8 +51,6 @@ namespace ObteBex.Tools.ControlCanvas.Adorners
                 {
                     ContentControl designerItem = DataContext as ContentControl;
 
-                    Canvas canvas = System.Windows.Media.VisualTreeHelper.GetParent(designerItem) as Canvas;
-
                     adorner = new ResizeAdorner(designerItem);
                     adornerLayer.Add(adorner);
 

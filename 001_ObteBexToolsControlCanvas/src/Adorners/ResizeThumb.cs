@@ -54,9 +54,8 @@ namespace ObteBex.Tools.ControlCanvas.Adorners
                 double snapOffY = designerCanvas.SnapOffsetY;
 
                 // we only move DesignerItems
-                foreach (DesignerItem item in designerCanvas.SelectedItems)
+                foreach (DesignerItem designerItem in designerCanvas.SelectedItems)
                 {
-                    DesignerItem designerItem = item;
 
                     minLeft = Math.Min(Canvas.GetLeft(designerItem), minLeft);
                     minTop = Math.Min(Canvas.GetTop(designerItem), minTop);
@@ -67,9 +66,8 @@ namespace ObteBex.Tools.ControlCanvas.Adorners
                     minDeltaHorizontal = Math.Min(minDeltaHorizontal, designerItem.ActualWidth - designerItem.MinWidth);
                 }
 
-                foreach (DesignerItem item in designerCanvas.SelectedItems)
+                foreach (DesignerItem designerItem in designerCanvas.SelectedItems)
                 {
-                    DesignerItem designerItem = item;
 
                     switch (VerticalAlignment)
                     {
