@@ -607,11 +607,11 @@ namespace ObteBex.Tools.ControlCanvas
         public void AlignRight()
         {
             if (SelectedItems.Count() < 2) return;
-            int minX = -5000;
+            int maxRight = -5000;
             foreach (DesignerItem item in SelectedItems)
             {
-                if (item.Control.LeftPosition + item.Control.Width > minX)
-                    minX = (int)item.Control.LeftPosition + item.Control.Width;
+                if (item.Control.LeftPosition + item.Control.Width > maxRight)
+                    maxRight = (int)item.Control.LeftPosition + item.Control.Width;
             }
 
             foreach (DesignerItem item in SelectedItems)
@@ -619,8 +619,8 @@ namespace ObteBex.Tools.ControlCanvas
 
                 // Uses the item's own Width to place it so that its right side meets the common
                 // edge.
-                Canvas.SetLeft(item, minX - item.Width);
-                item.Control.LeftPosition = minX - (int)item.Width;
+                Canvas.SetLeft(item, maxRight - item.Width);
+                item.Control.LeftPosition = maxRight - (int)item.Width;
             }
         }
 
@@ -630,17 +630,17 @@ namespace ObteBex.Tools.ControlCanvas
         public void AlignTop()
         {
             if (SelectedItems.Count() < 2) return;
-            int minX = 5000;
+            int minY = 5000;
             foreach (DesignerItem item in SelectedItems)
             {
-                if (item.Control.TopPosition != null && item.Control.TopPosition < minX)
-                    minX = (int)item.Control.TopPosition;
+                if (item.Control.TopPosition != null && item.Control.TopPosition < minY)
+                    minY = (int)item.Control.TopPosition;
             }
 
             foreach (DesignerItem item in SelectedItems)
             {
-                Canvas.SetTop(item, minX);
-                item.Control.TopPosition = minX;
+                Canvas.SetTop(item, minY);
+                item.Control.TopPosition = minY;
             }
         }
 
@@ -650,16 +650,16 @@ namespace ObteBex.Tools.ControlCanvas
         public void AlignBottom()
         {
             if (SelectedItems.Count() < 2) return;
-            int minX = -5000;
+            int maxBottom = -5000;
             foreach (DesignerItem item in SelectedItems)
             {
-                if (item.Control.TopPosition + item.Control.Height > minX)
-                    minX = (int)item.Control.TopPosition + item.Control.Height;
+                if (item.Control.TopPosition + item.Control.Height > maxBottom)
+                    maxBottom = (int)item.Control.TopPosition + item.Control.Height;
             }
             foreach (DesignerItem item in SelectedItems)
             {
-                Canvas.SetTop(item, minX - item.Height);
-                item.Control.TopPosition = minX - (int)item.Height;
+                Canvas.SetTop(item, maxBottom - item.Height);
+                item.Control.TopPosition = maxBottom - (int)item.Height;
             }
         }
     }

@@ -155,10 +155,10 @@ namespace ObteBex.Tools.ControlCanvas
                 {
                     // The presenter must already hold its content visual; GetChild throws when it
                     // has none.
-                    var uIElement = VisualTreeHelper.GetChild(contentPresenter, 0) as UIElement;
-                    if (uIElement != null)
+                    var contentElement = VisualTreeHelper.GetChild(contentPresenter, 0) as UIElement;
+                    if (contentElement != null)
                     {
-                        ControlTemplate groupMoveThumbTemplate = GetMoveThumbTemplate(uIElement);
+                        ControlTemplate groupMoveThumbTemplate = GetMoveThumbTemplate(contentElement);
                         if (groupMoveThumbTemplate != null)
                         {
                             thumb.Template = groupMoveThumbTemplate;
