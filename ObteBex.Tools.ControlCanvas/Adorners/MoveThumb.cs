@@ -48,7 +48,6 @@ namespace ObteBex.Tools.ControlCanvas.Adorners
                 // we only move DesignerItems
                 foreach (DesignerItem designerItem in designerCanvas.SelectedItems)
                 {
-
                     minLeft = Math.Min(Canvas.GetLeft(designerItem), minLeft);
                     minTop = Math.Min(Canvas.GetTop(designerItem), minTop);
                     // An item with no explicit size counts as 20 wide or high when finding the

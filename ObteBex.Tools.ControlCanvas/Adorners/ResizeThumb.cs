@@ -56,7 +56,6 @@ namespace ObteBex.Tools.ControlCanvas.Adorners
                 // we only move DesignerItems
                 foreach (DesignerItem designerItem in designerCanvas.SelectedItems)
                 {
-
                     minLeft = Math.Min(Canvas.GetLeft(designerItem), minLeft);
                     minTop = Math.Min(Canvas.GetTop(designerItem), minTop);
 
@@ -68,7 +67,6 @@ namespace ObteBex.Tools.ControlCanvas.Adorners
 
                 foreach (DesignerItem designerItem in designerCanvas.SelectedItems)
                 {
-
                     switch (VerticalAlignment)
                     {
                         case VerticalAlignment.Bottom:
